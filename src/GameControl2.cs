@@ -54,6 +54,9 @@ public class GameControl2 : MonoBehaviour
 
     void Start ()
     {
+        // The best combo is of this game alone.
+        Combo = 0;
+
         // SelectTheme holds one power-of-two bit, so log2 gives the theme index; 8 gives 3.
         ballThemeIndex = (int)Mathf.Log(GameData.SelectTheme, 2);
 

@@ -9,6 +9,7 @@ public class GamePauseView : View<GamePauseView>
   void Start()
   {
     base.Start ();
+    Time.timeScale = 0;
     RefreshUI ();
   }
 

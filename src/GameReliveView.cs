@@ -6,7 +6,8 @@ public class GameReliveView : View<GameReliveView>
 	
   public void Yes()
   {
-    
+    MyCanvas.Main.RemoveCurrentView ();
+    GameControl.Instance.GameContinue ();
   }
 
   /// <summary>

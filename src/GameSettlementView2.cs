@@ -126,6 +126,8 @@ public class GameSettlementView2 : View<GameSettlementView2>
     bestRound.text = GameData.BBTMaxRound.ToString ();
     bestScore.text = GameData.BBTMaxScore.ToString ();
     bestCombo.text = GameData.BBTMaxCombo.ToString ();
+    coinText.text = GameData.Coin.ToString ();
+    soundImage.gameObject.SetActive (SoundManager.SoundState);
   }
 
   public void Home ()

@@ -46,6 +46,7 @@ public class MainMenuView : View<MainMenuView>
     }
     // This label is named for round but shows the best score.
     bestRound.text = GameData.BBTMaxScore.ToString ();
+    Coin.text = GameData.Coin.ToString ();
   }
 
   public void StartGame ()
