@@ -57,7 +57,7 @@ public static class Scene
             if (f.GetValue(c) != null || leaveUnset.Contains(f.Name) || (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft))) continue;
             Component own = typeof(Transform).IsAssignableFrom(ft) ? null : c.gameObject.GetComponent(ft);
             if (own != null) { f.SetValue(c, own); continue; }
-            GameObject child = Child(c, f.Name);
+            GameObject child = Child(c, f.Name, ft == typeof(GameObject) ? new[] { typeof(Image) } : new Type[0]);
             f.SetValue(c, ft == typeof(GameObject) ? child : typeof(Transform).IsAssignableFrom(ft) ? child.transform : (object)Fill(child.AddComponent(ft)));
         }
         return c;
@@ -109,7 +109,7 @@ public static class Scene
 
         // Paddle mode: the game view holds the controller, its board, walls, zones and triggers.
         GameObject view = Prefab("View/GameView", typeof(GameView));
-        GameControl gc = Child(view.transform, "game", typeof(GameControl)).Get<GameControl>();
+        GameControl gc = Child(view.transform, "game").AddComponent<GameControl>();
         gc.sceneContent = Child(gc, "sceneContent").transform;
         GameObject board = Child(gc.sceneContent, "board", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Image), typeof(Board));
         board.transform.localPosition = new Vector3(0, -460, 0);
@@ -143,11 +143,13 @@ public static class Scene
         GameControl2 gc2 = Child(view2.transform, "game", typeof(GameControl2)).Get<GameControl2>();
         gc2.flashImage.color = Color.clear;
         gc2.flashImage.gameObject.SetActive(false);
+        gc2.shotPointer.gameObject.AddComponent<Image>();
         gc2.shotPointer.gameObject.SetActive(false);
         Collider(gc2.transform, "bottom", -420, false).onCollisionEnter2D.AddListener(gc2.OnBallBottomTrigger);
         Child(gc2, "guide", typeof(Image), typeof(NewPlayControl));
         Prefab("Ball2", typeof(Image), typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(Ball2));
         Box2 box2 = Prefab("Box2", typeof(BoxCollider2D), typeof(Image), typeof(Box2)).Get<Box2>();
+        box2.DiedEffect.SetActive(false);
         box2.AnimFrame = 4;
         box2.ShakeTime = 0.3f;
         box2.ShakeStrength = 8;
