@@ -28,6 +28,9 @@ public abstract class Play : IDisposable
 
     protected static string Show => Host.Do("show");
 
+    /// <summary>The scripts of that type on live, active objects, in scene order.</summary>
+    protected static T[] Live<T>() => Player.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
+
     protected static bool Logged(string text) => Debug.Logs.Any(l => l.Contains(text));
 
     protected static void Shoot() => Do("down 360 400", "move 300 200", "up 300 200", "run 0.3");
@@ -35,10 +38,10 @@ public abstract class Play : IDisposable
     /// <summary>Shoots and lands the single ball.</summary>
     protected static void Volley() { Shoot(); Do("hit Ball2 bottom", "run 1"); }
 
-    /// <summary>Opens mode 2 and lands volleys until the oldest row is six rows old: settlement 2 opens.</summary>
+    /// <summary>Opens mode 2 from the menu and lands volleys until the oldest row is six rows old: settlement 2 opens.</summary>
     protected static void ToSettlement2()
     {
-        Do("press StartGame", "run 1");
+        if (MyCanvas.Main.CurrentView is MainMenuView) Do("press StartGame", "run 1");
         for (int i = 0; i < 7; i++) Volley();
         Do("run 0.5");
     }
