@@ -42,8 +42,7 @@ public abstract class Play : IDisposable
     protected static void ToSettlement2()
     {
         if (MyCanvas.Main.CurrentView is MainMenuView) Do("press StartGame", "run 1");
-        for (int i = 0; i < 7; i++) Volley();
-        Do("run 0.5");
+        for (int i = 0; i < 12 && !(MyCanvas.Main.CurrentView is GameSettlementView2); i++) Volley();
     }
 
     public void Dispose() => Assert.Empty(Player.Exceptions);

@@ -111,23 +111,30 @@ public class ShootingTests : Play
         Assert.Contains("view: GameView2  timeScale: 1", Show);
         Do("press Pause", "run 0.1", "press BackToTitle", "run 1");
         Assert.Contains("view: MainMenuView  timeScale: 1", Show);
+        Do("press StartGame", "run 1");
+        Assert.DoesNotContain("image guide", Show);
     }
 
     [Fact]
     public void J15_GameOverSavesBestsAndCountdownEndsGame()
     {
+        Do("press StartGame", "run 1");
+        Shoot();
+        Do("hit Ball2 Box2#1", "hit Ball2 Box2#1");
         ToSettlement2();
         Do("run 1.3");
         string shown = Show;
-        Assert.Contains("view: GameSettlementView2", shown);
-        Assert.Contains("currentRound: 7", shown);
-        Assert.Contains("bestRound: 7", shown);
+        foreach (string label in new[] { "currentRound: 7", "bestRound: 7", "currentCombo: 2", "bestCombo: 2", "currentScore: 1", "bestScore: 1" })
+            Assert.Contains(label, shown);
         Assert.Equal(7, GameData.BBTMaxRound);
+        Assert.Equal(2, GameData.BBTMaxCombo);
         Assert.NotEmpty(Game.boxes);
         Do("run 4");
         Assert.Empty(Game.boxes);
         Assert.Contains("view: GameSettlementView2", Show);
         Assert.DoesNotContain("image reviveGO", Show);
+        Do("press Replay", "run 1");
+        Assert.Equal(0, GameControl2.Combo);
     }
 
     [Theory]
