@@ -27,7 +27,7 @@ namespace UnityEngine
         internal static void Reset() { time = deltaTime = unscaledDeltaTime = 0; timeScale = 1; frameCount = 0; }
     }
 
-    public enum KeyCode { None, Escape, Return, Space }
+    public enum KeyCode { None, Escape }
 
     public static class Input
     {
@@ -63,9 +63,9 @@ namespace UnityEngine
         public static int height = 1280;
     }
 
-    public enum RuntimePlatform { WindowsEditor, LinuxPlayer, IPhonePlayer, Android }
+    public enum RuntimePlatform { WindowsEditor, IPhonePlayer, Android }
 
-    public enum SystemLanguage { Chinese, English, French, German, Japanese, Korean, Spanish }
+    public enum SystemLanguage { Chinese, English, French }
 
     public static class Application
     {
@@ -134,9 +134,8 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public bool mute;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = clip != null;
-        public void Stop() => isPlaying = false;
+        public void Play() { }
+        public void Stop() { }
         public void PlayOneShot(AudioClip clip, float volumeScale = 1) { }
     }
 
