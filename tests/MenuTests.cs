@@ -13,7 +13,7 @@ public class MenuTests : Play
         Assert.Contains("view: MainMenuView", Show);
         Assert.Contains("MainMenuView/Coin: 0", Show);
         Assert.Contains("MainMenuView/bestRound: 0", Show);
-        Assert.Contains("image soundImage", Show);
+        Assert.Contains("/soundImage", Show);
         foreach (string init in new[] { "Umeng.Analytics.StartWithAppKeyAndChannelId", "Vungle.init", "FB.Init", "TJFacebookAD.Init",
                                         "TJGooglePlay.Init", "TJHomeWatcherReceiver.Init", "TJAppsFlyer.Init", "TJBatmobi.Init", "TJBusinessReceiver.Init" })
             Assert.True(Logged(init), init);
@@ -24,9 +24,9 @@ public class MenuTests : Play
     {
         Do("press Sound");
         Assert.False(SoundManager.SoundState);
-        Assert.DoesNotContain("image soundImage", Show);
+        Assert.DoesNotContain("/soundImage", Show);
         Do("press Sound");
-        Assert.Contains("image soundImage", Show);
+        Assert.Contains("/soundImage", Show);
         Do("key Escape");
         Assert.True(Application.quitRequested);
     }
@@ -49,7 +49,7 @@ public class MenuTests : Play
         Do("press Ad2Ball 0", "run 0.1", "press Yes", "run 0.1");
         Assert.Equal(Ball.BallType.SlowZone, GameControl.AdBallType);
         Do("press Mode1", "run 1");
-        Assert.Contains("image adBallImage sprite 0_0000_图层-2", Show);
+        Assert.Contains("/adBallImage sprite 0_0000_图层-2", Show);
     }
 
     [Fact]
@@ -155,9 +155,9 @@ public class MenuTests : Play
     {
         string frame = Show.Contains("monster sprite 1") ? "1" : "2";
         Do("run 0.1");
-        Assert.Contains("image monster sprite " + (frame == "1" ? "2" : "1"), Show);
+        Assert.Contains("/monster sprite " + (frame == "1" ? "2" : "1"), Show);
         Do("run 0.1");
-        Assert.Contains("image monster sprite " + frame, Show);
+        Assert.Contains("/monster sprite " + frame, Show);
     }
 }
 

@@ -74,7 +74,7 @@ public class PaddleTests : Play
     [InlineData(Ball.BallType.FloatBoard, "piece FloatBoard at (-2.40, -3.60, 0.00)")]
     [InlineData(Ball.BallType.SlowZone, "piece slowZone")]
     [InlineData(Ball.BallType.Enlarge, "piece top at (0.00, -4.35, 0.00)")]
-    [InlineData(Ball.BallType.Power, "image burning")]
+    [InlineData(Ball.BallType.Power, "/burning")]
     public void J19_CaughtPowerUpTakesEffectWithSkillTag(Ball.BallType type, string effect)
     {
         Open();
@@ -107,7 +107,7 @@ public class PaddleTests : Play
     {
         GameControl.AdBallType = Ball.BallType.Power;
         Open();
-        Assert.Contains("image adBallImage sprite 0_0004_图层-6", Show);
+        Assert.Contains("/adBallImage sprite 0_0004_图层-6", Show);
         Do("press AdBallClick", "run 1");
         Assert.Contains("SkillTag/tagText: Power", Show);
         Assert.DoesNotContain("adBallImage", Show);
@@ -154,8 +154,8 @@ public class PaddleTests : Play
         Do("press Pause", "run 0.6");
         Assert.Contains("view: GamePauseView  timeScale: 0", Show);
         Do("press Music", "press Sound");
-        Assert.Contains("image musicClose", Show);
-        Assert.Contains("image soundClose", Show);
+        Assert.Contains("/musicClose", Show);
+        Assert.Contains("/soundClose", Show);
         Assert.False(SoundManager.MusicState || SoundManager.SoundState);
         Do("press GoOn", "run 1");
         Assert.Contains("view: GameView  timeScale: 1", Show);

@@ -23,8 +23,8 @@ public class ShootingTests : Play
     public void J9_AimShowsSizedPointerThenVolleyLaunchesBallByBall()
     {
         Do("press StartGame", "run 1", "down 360 400", "move 300 200");
-        Assert.Contains("image shotPointer scale (1.00, 1.22, 1.00)", Show);
-        Assert.Contains("image guide", Show);
+        Assert.Contains("/shotPointer scale (1.00, 1.22, 1.00)", Show);
+        Assert.Contains("/guide", Show);
         Game.AddBall(new Vector3(0, -385));
         Do("up 300 200");
         Assert.Equal("x1", Game.ballNumText.text);
@@ -32,7 +32,7 @@ public class ShootingTests : Play
         Assert.True(balls[0].rb2D.velocity.y > 0 && balls[1].rb2D.velocity == Vector2.zero);
         Do("run 0.2");
         Assert.True(balls[1].rb2D.velocity.y > 0);
-        Assert.DoesNotContain("image guide", Show);
+        Assert.DoesNotContain("/guide", Show);
         Assert.DoesNotContain("shotPointer", Show);
     }
 
@@ -50,7 +50,7 @@ public class ShootingTests : Play
         int boxes = Game.boxes.Count;
         Do("hit Ball2 Box2", "hit Ball2 Box2", "hit Ball2 Box2", "run 0.1");
         Assert.Equal(boxes - 1, Game.boxes.Count);
-        Assert.Contains("image Box2Boom", Show);
+        Assert.Contains("/Box2Boom", Show);
         Assert.Equal(5, Game.score);
     }
 
@@ -94,7 +94,7 @@ public class ShootingTests : Play
         Do("press game.FlashSpeed");
         Assert.Equal(1, Time.timeScale);
         Do("run 13");
-        Assert.Contains("image flashImage", Show);
+        Assert.Contains("/flashImage", Show);
         Assert.DoesNotContain("flashImage color", Show);
         Do("press game.FlashSpeed");
         Assert.Equal(5, Time.timeScale);
@@ -112,7 +112,7 @@ public class ShootingTests : Play
         Do("press Pause", "run 0.1", "press BackToTitle", "run 1");
         Assert.Contains("view: MainMenuView  timeScale: 1", Show);
         Do("press StartGame", "run 1");
-        Assert.DoesNotContain("image guide", Show);
+        Assert.DoesNotContain("/guide", Show);
     }
 
     [Fact]
@@ -132,7 +132,7 @@ public class ShootingTests : Play
         Do("run 4");
         Assert.Empty(Game.boxes);
         Assert.Contains("view: GameSettlementView2", Show);
-        Assert.DoesNotContain("image reviveGO", Show);
+        Assert.DoesNotContain("/reviveGO", Show);
         Do("press Replay", "run 1");
         Assert.Equal(0, GameControl2.Combo);
     }
@@ -156,7 +156,7 @@ public class ShootingTests : Play
         Do("press AdReward");
         Assert.Contains("GameSettlementView2/coinText: 20", Show);
         Do("press Sound");
-        Assert.DoesNotContain("image soundImage", Show);
+        Assert.DoesNotContain("/soundImage", Show);
         Do("press Shop", "run 1");
         Assert.Contains("view: ShopView", Show);
         Do("press ReturnLastView", "run 1");
