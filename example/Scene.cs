@@ -63,13 +63,12 @@ public static class Scene
         return c;
     }
 
-    static T Get<T>(this GameObject go) => go.GetComponent<T>();
     static Sprite Sprite(string path) => Resources.Load<Sprite>(path);
 
     static void Label(Component parent, string name, string text, params string[] formats)
     {
         GameObject go = Child(parent, name, typeof(Text));
-        go.Get<Text>().text = text;
+        go.GetComponent<Text>().text = text;
         go.AddComponent<LanguageTextItem>().formats = formats;
     }
 
@@ -77,19 +76,19 @@ public static class Scene
     {
         GameObject go = Child(parent, name, typeof(BoxCollider2D), typeof(ColliderMessage));
         go.transform.localPosition = new Vector3(0, y, 0);
-        go.Get<BoxCollider2D>().isTrigger = trigger;
-        return go.Get<ColliderMessage>();
+        go.GetComponent<BoxCollider2D>().isTrigger = trigger;
+        return go.GetComponent<ColliderMessage>();
     }
 
     static void BuildPrefabs()
     {
         // Views.
         GameObject menu = Prefab("View/MainMenuView", typeof(MainMenuView));
-        Label(menu.Get<MainMenuView>().tapInfo, "tapText", "TAP TO START");
-        Label(menu.Get<MainMenuView>().rewardGO.transform, "rewardText", "FREE {0} COINS", "20");
+        Label(menu.GetComponent<MainMenuView>().tapInfo, "tapText", "TAP TO START");
+        Label(menu.GetComponent<MainMenuView>().rewardGO.transform, "rewardText", "FREE {0} COINS", "20");
         GameObject monster = Child(menu.transform, "monster", typeof(Image));
         monster.AddComponent<MonsterAnim>().anims = new[] { Sprite("Monster/1/1"), Sprite("Monster/1/2") };
-        Fill(monster.Get<MonsterAnim>());
+        Fill(monster.GetComponent<MonsterAnim>());
         Prefab("View/GamePauseView", typeof(GamePauseView));
         Prefab("View/GamePauseView2", typeof(GamePauseView2));
         Prefab("View/GameReliveView", typeof(GameReliveView));
@@ -97,9 +96,9 @@ public static class Scene
         Prefab("View/GameSettlementView2", typeof(GameSettlementView2));
         Prefab("View/ConfirmAd2BallView", typeof(ConfirmAd2BallView));
         GameObject shop = Prefab("View/ShopView", typeof(ShopView));
-        shop.Get<ShopView>().themeItems = Enumerable.Range(0, 10).Select(i =>
+        shop.GetComponent<ShopView>().themeItems = Enumerable.Range(0, 10).Select(i =>
         {
-            var item = Child(shop.transform, "theme" + i, typeof(ShopThemeItem)).Get<ShopThemeItem>();
+            var item = Child(shop.transform, "theme" + i, typeof(ShopThemeItem)).GetComponent<ShopThemeItem>();
             item.index = i;
             item.price = 20 * i;
             return item;
@@ -113,8 +112,8 @@ public static class Scene
         gc.sceneContent = Child(gc, "sceneContent").transform;
         GameObject board = Child(gc.sceneContent, "board", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Image), typeof(Board));
         board.transform.localPosition = new Vector3(0, -460, 0);
-        board.Get<Rigidbody2D>().gravityScale = 0;
-        gc.board = board.Get<Board>();
+        board.GetComponent<Rigidbody2D>().gravityScale = 0;
+        gc.board = board.GetComponent<Board>();
         Collider(board.transform, "top", 10, false).onCollisionEnter2D.AddListener(gc.board.OnTopCollisionEnter);
         Collider(board.transform, "bottom", -10, false).onCollisionEnter2D.AddListener(gc.board.OnBottomCollisionEnter);
         gc.bottomWall = Child(gc, "bottomWall", typeof(BoxCollider2D), typeof(Image));
@@ -131,16 +130,16 @@ public static class Scene
         Prefab("box", typeof(BoxCollider2D), typeof(Image), typeof(Box));
         foreach (Ball.BallType bt in new[] { Ball.BallType.Normal, Ball.BallType.Missile, Ball.BallType.BottomWall, Ball.BallType.FloatBoard,
                                              Ball.BallType.SlowZone, Ball.BallType.Enlarge, Ball.BallType.Power })
-            Prefab("Ball" + bt, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(Image), typeof(Ball)).Get<Ball>().ballType = bt;
+            Prefab("Ball" + bt, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(Image), typeof(Ball)).GetComponent<Ball>().ballType = bt;
         Prefab("burning", typeof(Image));
         Prefab("Boom", typeof(Image));
-        Prefab("bullet", typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(Image)).Get<Rigidbody2D>().gravityScale = -1;
+        Prefab("bullet", typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(Image)).GetComponent<Rigidbody2D>().gravityScale = -1;
         Prefab("FloatBoard", typeof(BoxCollider2D), typeof(Image), typeof(FloatBoard));
         Prefab("SkillTag", typeof(SkillTag));
 
         // Shooting mode: the game view holds the controller, its contents and the bottom.
         GameObject view2 = Prefab("View/GameView2", typeof(GameView2));
-        GameControl2 gc2 = Child(view2.transform, "game", typeof(GameControl2)).Get<GameControl2>();
+        GameControl2 gc2 = Child(view2.transform, "game", typeof(GameControl2)).GetComponent<GameControl2>();
         gc2.flashImage.color = Color.clear;
         gc2.flashImage.gameObject.SetActive(false);
         gc2.shotPointer.gameObject.AddComponent<Image>();
@@ -148,7 +147,7 @@ public static class Scene
         Collider(gc2.transform, "bottom", -420, false).onCollisionEnter2D.AddListener(gc2.OnBallBottomTrigger);
         Child(gc2, "guide", typeof(Image), typeof(NewPlayControl));
         Prefab("Ball2", typeof(Image), typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(Ball2));
-        Box2 box2 = Prefab("Box2", typeof(BoxCollider2D), typeof(Image), typeof(Box2)).Get<Box2>();
+        Box2 box2 = Prefab("Box2", typeof(BoxCollider2D), typeof(Image), typeof(Box2)).GetComponent<Box2>();
         box2.DiedEffect.SetActive(false);
         box2.AnimFrame = 4;
         box2.ShakeTime = 0.3f;
@@ -156,13 +155,13 @@ public static class Scene
         box2.ShakeVibrato = 10;
         box2.ShakeRamdomness = 90;
         box2.Curve = AnimationCurve.Linear(0, 0, 1, 1);
-        Prefab("Box2Boom", typeof(Image), typeof(MonsterDied)).Get<MonsterDied>().BoomAnim = new[] { Sprite("Monster/1/1"), Sprite("Monster/1/2") };
+        Prefab("Box2Boom", typeof(Image), typeof(MonsterDied)).GetComponent<MonsterDied>().BoomAnim = new[] { Sprite("Monster/1/1"), Sprite("Monster/1/2") };
         Prefab("TempBall", typeof(Image), typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(TempBall));
         foreach (Prop.PropType pt in new[] { Prop.PropType.Ball, Prop.PropType.Coin })
         {
             GameObject prop = Prefab("Prop" + pt, typeof(Image), typeof(CircleCollider2D), typeof(Prop));
-            prop.Get<CircleCollider2D>().isTrigger = true;
-            prop.Get<Prop>().type = pt;
+            prop.GetComponent<CircleCollider2D>().isTrigger = true;
+            prop.GetComponent<Prop>().type = pt;
         }
         Prefab("PointerCenter", typeof(Image));
         foreach (string tag in new[] { "AddBallTag", "EvaluateTag", "ComboTag" })

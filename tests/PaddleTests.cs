@@ -21,7 +21,7 @@ public class PaddleTests : Play
         Assert.Contains("piece box at (0.00, 2.80, 0.00) hp=1", shown);
         Assert.Contains("passCountText:", shown);
         Assert.DoesNotContain("adBallImage", shown);
-        Assert.Single(Live<Ball>());
+        Assert.Single(Player.Active<Ball>());
         Assert.Equal(1, Game.ballCount);
     }
 
@@ -51,7 +51,7 @@ public class PaddleTests : Play
         Assert.Equal(Vector3.one * 2, Game.lastBox.transform.localScale);
         Assert.Equal(Vector3.one * 0.5f, Game.sceneContent.localScale);
         Assert.Contains("passCountText: 1", Show);
-        Assert.Contains(Live<Ball>(), b => b.ballType != Ball.BallType.Normal);
+        Assert.Contains(Player.Active<Ball>(), b => b.ballType != Ball.BallType.Normal);
         Assert.Equal(2, Game.ballCount);
         Do("hit BallNormal box", "run 0.1");
         Assert.Equal(14, Game.lastBox.hp);
@@ -92,7 +92,7 @@ public class PaddleTests : Play
         Game.AddBall(Vector3.zero, Ball.BallType.SlowZone, true);
         Game.AddBall(Vector3.zero, Ball.BallType.Power, true);
         Do("hit BallSlowZone top", "hit BallPower top", "hit BallNormal top", "enter BallNormal slowZone", "run 1");
-        Ball ball = Live<Ball>().Single();
+        Ball ball = Player.Active<Ball>().Single();
         Assert.Equal(2.4f, ball.rb2D.velocity.magnitude, 1);
         Assert.True(ball.isPower);
         Do("run 10.5");
@@ -126,7 +126,7 @@ public class PaddleTests : Play
         Do("press " + answer, "run 1");
         Assert.Contains("view: " + view, Show);
         if (answer == "No") return;
-        Assert.Equal(5, Live<Ball>().Length);
+        Assert.Equal(5, Player.Active<Ball>().Count);
         for (int i = 0; i < 5; i++) Do("enter BallNormal#" + i + " outTrigger");
         Do("run 1");
         Assert.Contains("view: GameSettlementView", Show);
@@ -137,7 +137,7 @@ public class PaddleTests : Play
     {
         Open();
         Do("hit BallNormal box", "run 1");
-        foreach (Ball b in Live<Ball>()) Game.RemoveBall(b);
+        foreach (Ball b in Player.Active<Ball>()) Game.RemoveBall(b);
         Do("run 1.5");
         Assert.Contains("view: GameSettlementView", Show);
         Assert.Contains("GameSettlementView/scoreText: 1", Show);

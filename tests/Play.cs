@@ -28,9 +28,6 @@ public abstract class Play : IDisposable
 
     protected static string Show => Host.Do("show");
 
-    /// <summary>The scripts of that type on live, active objects, in scene order.</summary>
-    protected static T[] Live<T>() => Player.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
-
     protected static bool Logged(string text) => Debug.Logs.Any(l => l.Contains(text));
 
     protected static void Shoot() => Do("down 360 400", "move 300 200", "up 300 200", "run 0.3");

@@ -102,15 +102,15 @@ public class RuleTests : Play
         Do("press StartGame", "run 1");
         GameControl2 game = GameControl2.Instance;
         for (int i = 0; i < 15; i++) game.AddCombo();
-        string[] tags = Live<AddBallTag>().Select(t => t.tagText.text).ToArray();
+        string[] tags = Player.Active<AddBallTag>().Select(t => t.tagText.text).ToArray();
         Assert.Equal(new[] { "GOOD!", "GREAT!", "EXCELLENT!", "AMAZING!", "UNBELIEVABLE!" }, tags.Where(t => t.EndsWith("!")));
         Assert.Equal(14, tags.Count(t => t.EndsWith(" Combo")));
         game.combo = 0;
         game.AddBall(Vector3.zero);
         for (int i = 0; i < 5; i++) game.AddCombo();
-        Assert.Single(Live<AddBallTag>(), t => t.tagText.text == "GOOD!");
+        Assert.Single(Player.Active<AddBallTag>(), t => t.tagText.text == "GOOD!");
         game.AddCombo();
-        Assert.Equal(2, Live<AddBallTag>().Count(t => t.tagText.text == "GOOD!"));
+        Assert.Equal(2, Player.Active<AddBallTag>().Count(t => t.tagText.text == "GOOD!"));
     }
 
     [Theory]

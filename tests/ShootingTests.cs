@@ -15,7 +15,7 @@ public class ShootingTests : Play
         Assert.Contains("view: GameView2", shown);
         foreach (string label in new[] { "passCountText: Round 1", "scoreText: 0", "coinText: 0", "bestScoreText: 0", "ballNumText: x1", "piece Box2 ", "piece PropBall " })
             Assert.Contains(label, shown);
-        Assert.Single(Live<Ball2>());
+        Assert.Single(Player.Active<Ball2>());
         Assert.Equal(1, GameData.GameCount);
     }
 
@@ -28,7 +28,7 @@ public class ShootingTests : Play
         Game.AddBall(new Vector3(0, -385));
         Do("up 300 200");
         Assert.Equal("x1", Game.ballNumText.text);
-        Ball2[] balls = Live<Ball2>();
+        var balls = Player.Active<Ball2>();
         Assert.True(balls[0].rb2D.velocity.y > 0 && balls[1].rb2D.velocity == Vector2.zero);
         Do("run 0.2");
         Assert.True(balls[1].rb2D.velocity.y > 0);
@@ -65,10 +65,10 @@ public class ShootingTests : Play
         Assert.DoesNotContain("piece Prop", Show);
         Assert.Contains("piece TempBall", Show);
         Do("hit Ball2 bottom", "run 0.5");
-        Assert.Single(Live<Ball2>());
+        Assert.Single(Player.Active<Ball2>());
         Do("hit TempBall bottom", "run 0.5");
         Assert.Contains("AddBallTag/tagText: +1", Show);
-        Assert.Equal(2, Live<Ball2>().Length);
+        Assert.Equal(2, Player.Active<Ball2>().Count);
         Assert.Equal("x2", Game.ballNumText.text);
     }
 
@@ -78,7 +78,7 @@ public class ShootingTests : Play
         Do("press StartGame", "run 1");
         float y = Game.boxes[0].transform.position.y;
         Shoot();
-        Vector3 landing = Live<Ball2>()[0].transform.localPosition;
+        Vector3 landing = Player.Active<Ball2>()[0].transform.localPosition;
         Do("hit Ball2 bottom", "run 1");
         Assert.Contains("passCountText: Round 2", Show);
         Assert.Equal(y - 1, Game.boxes[0].transform.position.y, 3);
@@ -164,7 +164,7 @@ public class ShootingTests : Play
         ToSettlement2();
         Do("press Replay", "run 1");
         Assert.Contains("passCountText: Round 1", Show);
-        Assert.Single(Live<Ball2>());
+        Assert.Single(Player.Active<Ball2>());
         ToSettlement2();
         Do("press Home", "run 1");
         Assert.Contains("view: MainMenuView", Show);

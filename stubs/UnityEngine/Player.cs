@@ -60,12 +60,11 @@ namespace UnityEngine
             while (fixedTime >= Time.fixedDeltaTime - 1e-5f)
             {
                 fixedTime -= Time.fixedDeltaTime;
-                foreach (MonoBehaviour m in Live().Where(m => m.started && m.enabled)) Send(m, "FixedUpdate");
-                foreach (Rigidbody2D rb in AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody2D>()).ToList())
-                    rb.Step(Time.fixedDeltaTime);
+                foreach (MonoBehaviour m in Running()) Send(m, "FixedUpdate");
+                foreach (Rigidbody2D rb in Active<Rigidbody2D>()) rb.Step(Time.fixedDeltaTime);
             }
-            foreach (MonoBehaviour m in Live().Where(m => m.started && m.enabled)) Send(m, "Update");
-            foreach (MonoBehaviour m in Live().Where(m => m.started && m.enabled)) Send(m, "OnGUI");
+            foreach (MonoBehaviour m in Running()) Send(m, "Update");
+            foreach (MonoBehaviour m in Running()) Send(m, "OnGUI");
             foreach (Coroutine c in coroutines.ToArray())
             {
                 if (c.done || c.owner == null || !c.owner.gameObject.activeInHierarchy) c.done = true;
@@ -105,8 +104,12 @@ namespace UnityEngine
             return all;
         }
 
-        static List<MonoBehaviour> Live() =>
-            AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(m => m.awoken).ToList();
+        /// <summary>The components of that type on live, active objects, in scene order.</summary>
+        public static List<T> Active<T>() => AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
+
+        static List<MonoBehaviour> Live() => Active<MonoBehaviour>().Where(m => m.awoken).ToList();
+
+        static List<MonoBehaviour> Running() => Live().Where(m => m.started && m.enabled).ToList();
 
         /// <summary>Wakes the scripts of go and its children once they are live and active.</summary>
         internal static void Wake(GameObject go)
