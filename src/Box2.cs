@@ -100,7 +100,8 @@ public class Box2 : MonoBehaviour
   void OnCollisionEnter2D (Collision2D collision)
   {
     Ball2 b= collision.gameObject.GetComponent<Ball2> ();
-    if (b != null) {
+    // A box already at 0 HP has burst; it waits only for its deferred destroy.
+    if (b != null && hp > 0) {
       // A new shake is skipped while one is still playing, but damage is still applied.
       if (CanHitAnimPlay) {
         BeHitAnim ();

@@ -5,16 +5,15 @@ using UnityEngine;
 public class CallBackManager : MonoBehaviour
 {
     private static Dictionary<string, CallBackInfo> CallBacks = new Dictionary<string, CallBackInfo>();
+    private static int SetCount = 0;
 
     /// <summary>
-    /// Key is Unix seconds plus the stored count, such as "120-3". A null cbi still gets a key but
-    /// nothing is stored.
+    /// Key is Unix seconds plus the count of keys made so far, such as "120-3". A null cbi still gets
+    /// a key but nothing is stored.
     /// </summary>
     public static string Set(CallBackInfo cbi)
     {
-        // Two keys made within one second while the count is unchanged are equal, and the later
-        // entry replaces the earlier.
-        string key = CallBackManager.DT2UT(System.DateTime.Now) + "-" + CallBacks.Count;
+        string key = CallBackManager.DT2UT(System.DateTime.Now) + "-" + SetCount++;
         if (cbi != null)
         {
             CallBacks[key] = cbi;

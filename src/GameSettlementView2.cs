@@ -31,6 +31,8 @@ public class GameSettlementView2 : View<GameSettlementView2>
   Tweener t1;
   Tweener t2;
   Tweener t3;
+  Sequence t4;
+  Sequence t5;
 
   private float waitReviveTime = 5;
 
@@ -44,6 +46,12 @@ public class GameSettlementView2 : View<GameSettlementView2>
     }
     if (t3 != null) {
       t3.Kill ();
+    }
+    if (t4 != null) {
+      t4.Kill ();
+    }
+    if (t5 != null) {
+      t5.Kill ();
     }
   }
 
@@ -96,10 +104,10 @@ public class GameSettlementView2 : View<GameSettlementView2>
       reviveGO.SetActive (true);
       tapInfo.gameObject.SetActive(false);
     }
-    // Endless loops; nothing here kills them when the view is destroyed.
-    DOTween.Sequence ().Append (tapInfo.DOFade (0.1f, 0.9f)).Append (tapInfo.DOFade (1, 0.9f)).SetLoops (-1);
+    // Endless loops, killed when the view is destroyed.
+    t4 = DOTween.Sequence ().Append (tapInfo.DOFade (0.1f, 0.9f)).Append (tapInfo.DOFade (1, 0.9f)).SetLoops (-1);
     reviveGO.transform.localScale = Vector3.one * 0.95f;
-    DOTween.Sequence ().Append (reviveGO.transform.DOScale (Vector3.one * 1.05f, 0.3f)).Append (reviveGO.transform.DOScale (Vector3.one * 0.95f, 0.3f)).SetLoops (-1);
+    t5 = DOTween.Sequence ().Append (reviveGO.transform.DOScale (Vector3.one * 1.05f, 0.3f)).Append (reviveGO.transform.DOScale (Vector3.one * 0.95f, 0.3f)).SetLoops (-1);
     TJSDK.SubmitScore ("YOUR_LEADERBOARD_ID", GameData.BBTMaxScore);
   }
 

@@ -16,8 +16,7 @@ public class TJSDK : MonoBehaviour
         switch (Application.platform)
         {
             case RuntimePlatform.Android:
-                // Android only. Nothing here sets onHome back to false, so once it is true every
-                // resume shows an interstitial.
+                // Android only; the next resume shows an interstitial and clears onHome.
                 TJHomeWatcherReceiver.OnHomekey += () => {
                     onHome = true;
                 };
@@ -44,6 +43,7 @@ public class TJSDK : MonoBehaviour
                 // null is allowed: Set still returns a key, and the plugin's events for it find an
                 // empty CallBackInfo.
                 ShowInterstitial(null);
+                onHome = false;
             }
         }
     }

@@ -26,7 +26,11 @@ public class ViewTransition : MonoBehaviour
     // is paused at time scale 0.
     canvasGroup.alpha = 0;
     if (delay > 0) {
-      yield return new WaitForSeconds (delay);
+      yield return new WaitForSecondsRealtime (delay);
+    }
+    // A Fade call made before this point has its own fade-in, which this one replaces.
+    if (fadeTween != null) {
+      fadeTween.Kill ();
     }
     fadeTween = canvasGroup.DOFade (1, FadeTime).SetUpdate (true).OnComplete (() => {
       CompleteToDo ();
@@ -72,7 +76,7 @@ public class ViewTransition : MonoBehaviour
         Instance.fadeTween.Kill ();
       }
       Instance.toDo = todo;
-      Instance.canvasGroup.DOFade (1, (1 - Instance.canvasGroup.alpha) * FadeTime).SetUpdate (true).OnComplete (() => {
+      Instance.fadeTween = Instance.canvasGroup.DOFade (1, (1 - Instance.canvasGroup.alpha) * FadeTime).SetUpdate (true).OnComplete (() => {
         Instance.CompleteToDo ();
       });
     } else {

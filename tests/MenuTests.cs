@@ -56,7 +56,8 @@ public class MenuTests : Play
     public void J5_ShopBuysSelectsAndThemesModeTwoBalls()
     {
         GameData.Coin = 50;
-        Do("press Shop", "run 1");
+        Do("press Shop", "press Shop", "run 1");
+        Assert.Equal(2, MyCanvas.Main.Histroy.Count);
         Assert.Contains("theme1/priceText: 20", Show);
         Assert.DoesNotContain("theme0/priceText", Show);
         Do("press theme1.OnClick", "run 0.1");
@@ -120,6 +121,9 @@ public class MenuTests : Play
         Do("resume");
         Assert.True(Logged("TJHomeWatcherReceiver.RegisterHomeKeyReceiver()"));
         Assert.True(Logged("TJFacebookAD.ShowInterstitial("));
+        Debug.Logs.Clear();
+        Do("pause", "resume");
+        Assert.False(Logged("ShowInterstitial"));
     }
 
     [Fact]

@@ -140,13 +140,21 @@ public class RuleTests : Play
         CallBackManager.Get(key).Run("a");
         Assert.Equal(22, ran);
         CallBackManager.Get(CallBackManager.Set(null)).Run("a");
-        CallBackManager.Set(cbi);
+        key = CallBackManager.Set(cbi);
         CallBackManager.Clear(key);
         CallBackManager.Get(key).Run("a");
+        var second = new CallBackInfo();
+        second.Add("a", () => ran += 100);
+        string first = CallBackManager.Set(new CallBackInfo());
+        key = CallBackManager.Set(second);
+        CallBackManager.Get(first);
+        CallBackManager.Set(new CallBackInfo());
+        CallBackManager.Get(key).Run("a");
+        Assert.Equal(122, ran);
         cbi.Set("a", null);
         cbi.Run("a");
         cbi.Run("b");
-        Assert.Equal(22, ran);
+        Assert.Equal(122, ran);
     }
 
     [Theory]

@@ -120,11 +120,11 @@ public class ShootingTests : Play
     {
         Do("press StartGame", "run 1");
         Shoot();
-        Do("hit Ball2 Box2#1", "hit Ball2 Box2#1");
+        Do("hit Ball2 Box2", "hit Ball2 Box2#1");
         ToSettlement2();
         Do("run 1.3");
         string shown = Show;
-        foreach (string label in new[] { "currentRound: 7", "bestRound: 7", "currentCombo: 2", "bestCombo: 2", "currentScore: 1", "bestScore: 1" })
+        foreach (string label in new[] { "currentRound: 7", "bestRound: 7", "currentCombo: 2", "bestCombo: 2", "currentScore: 2", "bestScore: 2" })
             Assert.Contains(label, shown);
         Assert.Equal(7, GameData.BBTMaxRound);
         Assert.Equal(2, GameData.BBTMaxCombo);

@@ -155,6 +155,7 @@ namespace UnityEngine
         internal IEnumerator routine;
         internal string methodName;
         internal float resumeAt;
+        internal bool realtime;
         internal int lastFrame;
         internal bool done;
     }
@@ -163,6 +164,12 @@ namespace UnityEngine
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+
+    public sealed class WaitForSecondsRealtime
+    {
+        internal readonly float seconds;
+        public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
     }
 
     public class Transform : Component

@@ -68,7 +68,7 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.ToArray())
             {
                 if (c.done || c.owner == null || !c.owner.gameObject.activeInHierarchy) c.done = true;
-                else if (c.lastFrame != Time.frameCount && Time.time >= c.resumeAt - 1e-5f) Step(c);
+                else if (c.lastFrame != Time.frameCount && (c.realtime ? Time.unscaledTime : Time.time) >= c.resumeAt - 1e-5f) Step(c);
             }
             coroutines.RemoveAll(c => c.done);
             Guard(() => DG.Tweening.DOTween.Update(Time.deltaTime, Time.unscaledDeltaTime));
@@ -179,7 +179,9 @@ namespace UnityEngine
             bool more = false;
             Guard(() => more = c.routine.MoveNext());
             if (!more) { c.done = true; return; }
-            c.resumeAt = c.routine.Current is WaitForSeconds w ? Time.time + w.seconds : 0;
+            c.realtime = c.routine.Current is WaitForSecondsRealtime;
+            c.resumeAt = c.routine.Current is WaitForSeconds w ? Time.time + w.seconds
+                : c.routine.Current is WaitForSecondsRealtime r ? Time.unscaledTime + r.seconds : 0;
         }
 
         static void Guard(Action a)

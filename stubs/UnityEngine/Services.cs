@@ -13,6 +13,7 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
+        internal static float unscaledTime { get; private set; }
         public static float fixedDeltaTime => 0.02f;
         public static float timeScale = 1;
         public static int frameCount { get; private set; }
@@ -23,8 +24,9 @@ namespace UnityEngine
             unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
+            unscaledTime += dt;
         }
-        internal static void Reset() { time = deltaTime = unscaledDeltaTime = 0; timeScale = 1; frameCount = 0; }
+        internal static void Reset() { time = deltaTime = unscaledDeltaTime = unscaledTime = 0; timeScale = 1; frameCount = 0; }
     }
 
     public enum KeyCode { None, Escape }
