@@ -135,7 +135,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public bool mute;
         public void Play() { }
         public void Stop() { }
         public void PlayOneShot(AudioClip clip, float volumeScale = 1) { }
